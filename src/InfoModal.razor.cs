@@ -1,0 +1,186 @@
+using Solrotix.Modals.Base;
+using Solrotix.Modals.Utility.Models;
+
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+
+using System.Threading;
+
+namespace Solrotix.Modals.Utility;
+
+/// <summary>
+///     Represent an info modal, which display a message with an OK button. It can return true both "OK" button is clicked ( or the modal is closed by clicking outside the modal).
+/// </summary>
+public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
+{
+    /// <summary>
+    /// Set only by the reference capture during rendering, so it stays null until the first render
+    /// with a context.
+    /// </summary>
+    private Solrotix.Modals.Base.ModalLayout _layoutPopUp;
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        if (Context == null)
+            return;
+
+        builder.OpenComponent<ModalLayout>(0);
+        builder.AddAttribute(1, "Header", (RenderFragment)((headerBuilder) =>
+        {
+            headerBuilder.AddContent(2, Context.Title);
+        }));
+        builder.AddAttribute(3, "Body", (RenderFragment)((bodyBuilder) =>
+        {
+            bodyBuilder.OpenElement(4, "div");
+            bodyBuilder.AddAttribute(5, "class", "solrotix-info-modal-message");
+            bodyBuilder.AddAttribute(6, "b-agwtsb0f4j");
+            bodyBuilder.AddContent(7, Context.Message);
+            bodyBuilder.CloseElement();
+        }));
+        builder.AddAttribute(8, "Footer", (RenderFragment)((footerBuilder) =>
+        {
+            footerBuilder.OpenElement(9, "button");
+            footerBuilder.AddAttribute<MouseEventArgs>(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, _onclickOk));
+            footerBuilder.AddAttribute(11, "class", "solrotix-btn solrotix-btn-confirm-color");
+            footerBuilder.AddAttribute(12, "b-agwtsb0f4j");
+            footerBuilder.AddContent(13, Context.ValidationButton);
+            footerBuilder.CloseElement();
+        }));
+        builder.AddComponentReferenceCapture(14, (value) =>
+        {
+            _layoutPopUp = (ModalLayout)value;
+        });
+        builder.CloseComponent();
+    }
+
+    /// <summary>
+    ///     Represent the callback when the OK button is clicked.
+    /// </summary>
+    [Parameter]
+    public Action OnClickOk { get; set; }
+
+    /// <summary>
+    ///     Represent the Header class of the layout.
+    ///     <para />
+    ///     See <see cref="ModalLayout.HeaderClass"/>.
+    /// </summary>
+    [Parameter]
+    public string HeaderClass
+    {
+        // The class properties forward to the captured layout and throw if read or set before that
+        // first render.
+        get
+        {
+            return _layoutPopUp.HeaderClass;
+        }
+        set
+        {
+            _layoutPopUp.HeaderClass = value;
+        }
+    }
+    [Parameter]
+    public string BodyClass
+    {
+        get
+        {
+            return _layoutPopUp.BodyClass;
+        }
+        set
+        {
+            _layoutPopUp.BodyClass = value;
+        }
+    }
+    [Parameter]
+    public string FooterClass
+    {
+        get
+        {
+            return _layoutPopUp.FooterClass;
+        }
+        set
+        {
+            _layoutPopUp.FooterClass = value;
+        }
+    }
+
+    /// <summary>
+    /// Always answers true; the OK button is the only choice.
+    /// </summary>
+    private async Task _onclickOk()
+    {
+        Result = true;
+
+        if (OnClickOk != null)
+        {
+            OnClickOk.Invoke();
+        }
+        else await Hide();
+
+        // Cancelling wakes the waiting delay in AwaitResult, which treats the cancellation as the
+        // answer arriving.
+        await _resultCancelation.CancelAsync();
+    }
+
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        // Checked before the base call, which would otherwise already hold the new IsShown value.
+        var isShownUpdated = parameters.TryGetValue<bool>(nameof(IsShown), out var newIsShownValue) && !EqualityComparer<bool>.Default.Equals(newIsShownValue, IsShown);
+        await base.SetParametersAsync(parameters);
+
+        if (isShownUpdated)
+        {
+            await Update();
+        }
+    }
+
+    #region Implements ResultBaseModal
+    public bool ResultAvailable { get; internal set; }
+    public bool Result { get; internal set; }
+    private CancellationTokenSource _resultCancelation = new();
+
+    /// <summary>
+    /// A 15-minute delay repeats until a click cancels it; caller tokens are polled every 200 ms in
+    /// a task whose exception goes unobserved.
+    /// </summary>
+    public override async Task<bool> AwaitResult(CancellationToken? cancellationToken = default)
+    {
+        while (!ResultAvailable)
+        {
+            try
+            {
+                if (cancellationToken != null)
+                {
+                    _ = Task.Run(async () =>
+                    {
+                        while (!cancellationToken.Value.IsCancellationRequested && !ResultAvailable)
+                            await Task.Delay(TimeSpan.FromMilliseconds(200), cancellationToken.Value);
+
+                        throw new TaskCanceledException();
+                    });
+
+                }
+
+                await Task.Delay(TimeSpan.FromMinutes(15), _resultCancelation.Token);
+            }
+            catch (TaskCanceledException)
+            {
+                ResultAvailable = true;
+            }
+        }
+
+        // Disposed after one answer, so the instance cannot serve a second wait.
+        _resultCancelation.Dispose();
+
+        return Result;
+    }
+
+    public override async Task ResetResult()
+    {
+        ResultAvailable = false;
+    }
+    #endregion Implements ResultBaseModal
+
+    [Parameter]
+    public override string Class { get; set; } = "solrotix-medium-modal";
+}
