@@ -52,6 +52,7 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
             footerBuilder.AddContent(19, Context.FalseButton);
             footerBuilder.CloseElement();
         }));
+        builder.AddComponentParameter(21, "Class", Class);
         builder.AddComponentReferenceCapture(20, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;

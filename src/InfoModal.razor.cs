@@ -47,6 +47,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
             footerBuilder.AddContent(13, Context.ValidationButton);
             footerBuilder.CloseElement();
         }));
+        builder.AddComponentParameter(15, "Class", Class);
         builder.AddComponentReferenceCapture(14, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;
