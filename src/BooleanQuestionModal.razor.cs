@@ -168,8 +168,8 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     private CancellationTokenSource _resultCancelation = new();
 
     /// <summary>
-    /// Waits on a 15-minute delay that a click cancels; a timeout simply starts another round while
-    /// no result is available.
+    /// Waits on a 15-minute delay that a click or the caller's token cancels; a timeout simply
+    /// starts another round while no result is available.
     /// </summary>
     public override async Task<bool> AwaitResult(CancellationToken? cancellationToken = default)
     {
@@ -177,16 +177,17 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
         {
             try
             {
-                // A caller token is watched by polling every 200 ms; the exception thrown in that
-                // background task is never observed by this loop.
+                // A caller token is watched by polling every 200 ms; once it is cancelled, the
+                // watcher cancels the delay as a click does.
                 if (cancellationToken != null)
                 {
                     _ = Task.Run(async () =>
                     {
                         while (!cancellationToken.Value.IsCancellationRequested && !ResultAvailable)
-                            await Task.Delay(TimeSpan.FromMilliseconds(200), cancellationToken.Value);
+                            await Task.Delay(TimeSpan.FromMilliseconds(200));
 
-                        throw new TaskCanceledException();
+                        if (!ResultAvailable)
+                            await _resultCancelation.CancelAsync();
                     });
 
                 }
@@ -201,8 +202,7 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
             }
         }
 
-        // The source is disposed after one answer, so a later click or wait on the same instance
-        // uses a disposed source.
+        // The source is disposed after one answer; ResetResult gives a fresh one for the next.
         _resultCancelation.Dispose();
 
         return Result;
@@ -210,8 +210,10 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
 
     public override async Task ResetResult()
     {
-        // Only the flag is cleared; Result keeps its previous value until the next click.
+        // The flag is cleared and the disposed source replaced; Result keeps its previous value
+        // until the next click.
         ResultAvailable = false;
+        _resultCancelation = new();
     }
     #endregion Implements ResultBaseModal
 

@@ -142,7 +142,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
 
     /// <summary>
     /// A 15-minute delay repeats until a click cancels it; caller tokens are polled every 200 ms in
-    /// a task whose exception goes unobserved.
+    /// a task that cancels it the same way once they are cancelled.
     /// </summary>
     public override async Task<bool> AwaitResult(CancellationToken? cancellationToken = default)
     {
@@ -155,9 +155,10 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
                     _ = Task.Run(async () =>
                     {
                         while (!cancellationToken.Value.IsCancellationRequested && !ResultAvailable)
-                            await Task.Delay(TimeSpan.FromMilliseconds(200), cancellationToken.Value);
+                            await Task.Delay(TimeSpan.FromMilliseconds(200));
 
-                        throw new TaskCanceledException();
+                        if (!ResultAvailable)
+                            await _resultCancelation.CancelAsync();
                     });
 
                 }
@@ -170,7 +171,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
             }
         }
 
-        // Disposed after one answer, so the instance cannot serve a second wait.
+        // Disposed after one answer; ResetResult gives a fresh source for a second wait.
         _resultCancelation.Dispose();
 
         return Result;
@@ -179,6 +180,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     public override async Task ResetResult()
     {
         ResultAvailable = false;
+        _resultCancelation = new();
     }
     #endregion Implements ResultBaseModal
 

@@ -87,4 +87,65 @@ public class ModalServiceTests : BunitContext
         await modal.Update();
         Assert.Equal("warning", _container.Find(".solrotix-modal > div").ClassName);
     }
+
+    // How a result modal's wait ends: a click outside, the caller's token, and answers after ResetResult.
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public async Task ClickOutside_ClosesOnlyWhenTheContextAllows(bool closeOnClickOutside)
+    {
+        var answer = Show(service => service.ShowModalAndAwaitResult<InfoModal, bool, InfoModalData>(new InfoModalData { Title = "T", CloseOnClickOutside = closeOnClickOutside }));
+
+        // The layout stops a click inside the dialog before it reaches the backdrop's handler.
+        Assert.Throws<MissingEventHandlerException>(() => _container.Find(".solrotix-info-modal-message").Click());
+        _container.Find(".solrotix-modal-backdrop").Click();
+
+        if (closeOnClickOutside)
+        {
+            Assert.False(await answer.WaitAsync(TimeSpan.FromSeconds(5)));
+            AssertNoModal();
+        }
+        else
+        {
+            await Task.Delay(500);
+            Assert.False(answer.IsCompleted);
+            Assert.Equal("T", Header);
+        }
+    }
+
+    [Fact]
+    public async Task AwaitResult_EndsWhenTheCallersTokenIsCancelled()
+    {
+        var modal = await Show(service => service.ShowModal<BooleanQuestionModal, BooleanQuestionModalData>(new BooleanQuestionModalData()));
+        using var cancellation = new CancellationTokenSource();
+
+        var answer = modal.AwaitResult(cancellation.Token);
+        cancellation.Cancel();
+
+        Assert.False(await answer.WaitAsync(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public async Task ResetResult_LetsTheSameModalAnswerAgain()
+    {
+        var info = await Show(service => service.ShowModal<InfoModal, InfoModalData>(new InfoModalData { ValidationButton = "OK" }));
+        var question = await Show(service => service.ShowModal<BooleanQuestionModal, BooleanQuestionModalData>(new BooleanQuestionModalData { TrueButton = "Yes", FalseButton = "No" }));
+        info.OnClickOk = () => { };
+        question.OnClickTrue = () => { };
+        question.OnClickFalse = () => { };
+
+        foreach (var yes in new[] { true, false })
+        {
+            var infoAnswer = info.AwaitResult();
+            Button("OK").Click();
+            Assert.True(await infoAnswer);
+            await info.ResetResult();
+
+            var questionAnswer = question.AwaitResult();
+            Button(yes ? "Yes" : "No").Click();
+            Assert.Equal(yes, await questionAnswer);
+            await question.ResetResult();
+        }
+    }
 }

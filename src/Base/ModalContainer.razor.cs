@@ -2,6 +2,7 @@ using Solrotix.Modals.Abstractions.Interfaces;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace Solrotix.Modals.Base;
 
@@ -32,15 +33,21 @@ public class ModalContainer : ComponentBase, IDisposable
             builder.OpenElement(0, "div");
             builder.SetKey(shown);
             builder.AddAttribute(1, "class", "solrotix-modal-backdrop");
-            builder.OpenComponent(2, shown.Type);
-            builder.AddComponentParameter(3, "Context", shown.Context);
-            builder.AddComponentParameter(4, "IsShown", true);
-            builder.AddComponentParameter(5, "IsShownChanged", EventCallback.Factory.Create<bool>(this, isShown =>
+            // Only a click outside the dialog gets here: the layout stops the ones inside it.
+            builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+            {
+                if (shown.Context.CloseOnClickOutside)
+                    Service.Close(shown);
+            }));
+            builder.OpenComponent(3, shown.Type);
+            builder.AddComponentParameter(4, "Context", shown.Context);
+            builder.AddComponentParameter(5, "IsShown", true);
+            builder.AddComponentParameter(6, "IsShownChanged", EventCallback.Factory.Create<bool>(this, isShown =>
             {
                 if (!isShown)
                     Service.Close(shown);
             }));
-            builder.AddComponentReferenceCapture(6, (value) =>
+            builder.AddComponentReferenceCapture(7, (value) =>
             {
                 shown.Instance = (ComponentBase)value;
             });

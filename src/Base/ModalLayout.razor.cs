@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace Solrotix.Modals.Base;
 
@@ -12,6 +13,8 @@ public class ModalLayout : ComponentBase
     {
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "class", $"solrotix-modal {Class}");
+        // A click inside the dialog never reaches the backdrop.
+        builder.AddEventStopPropagationAttribute(2, "onclick", true);
         builder.OpenElement(3, "div");
         builder.AddAttribute(4, "class", HeaderClass);
         builder.AddContent(5, Header);
