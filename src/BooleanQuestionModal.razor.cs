@@ -17,6 +17,7 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     /// with a context.
     /// </summary>
     private Solrotix.Modals.Base.ModalLayout _layoutPopUp;
+    private string _headerClass, _bodyClass, _footerClass;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -53,6 +54,9 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
             footerBuilder.CloseElement();
         }));
         builder.AddComponentParameter(21, "Class", Class);
+        builder.AddComponentParameter(22, "HeaderClass", HeaderClass);
+        builder.AddComponentParameter(23, "BodyClass", BodyClass);
+        builder.AddComponentParameter(24, "FooterClass", FooterClass);
         builder.AddComponentReferenceCapture(20, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;
@@ -79,15 +83,15 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     [Parameter]
     public string HeaderClass
     {
-        // The class properties forward to the captured layout and throw if read or set before that
-        // first render.
+        // The class properties are kept here and handed to the layout on each render, so they can
+        // be set before the first one.
         get
         {
-            return _layoutPopUp.HeaderClass;
+            return _headerClass;
         }
         set
         {
-            _layoutPopUp.HeaderClass = value;
+            _headerClass = value;
         }
     }
 
@@ -96,11 +100,11 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     {
         get
         {
-            return _layoutPopUp.BodyClass;
+            return _bodyClass;
         }
         set
         {
-            _layoutPopUp.BodyClass = value;
+            _bodyClass = value;
         }
     }
 
@@ -109,11 +113,11 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     {
         get
         {
-            return _layoutPopUp.FooterClass;
+            return _footerClass;
         }
         set
         {
-            _layoutPopUp.FooterClass = value;
+            _footerClass = value;
         }
     }
 
@@ -132,8 +136,9 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
         else await Hide();
 
         // Cancelling wakes the waiting delay in AwaitResult, which treats the cancellation as the
-        // answer arriving.
-        await _resultCancelation.CancelAsync();
+        // answer arriving; once it has, the source is disposed until ResetResult.
+        if (!ResultAvailable)
+            await _resultCancelation.CancelAsync();
     }
 
     private async Task _onclickFalse()
@@ -146,7 +151,8 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
         }
         else await Hide();
 
-        await _resultCancelation.CancelAsync();
+        if (!ResultAvailable)
+            await _resultCancelation.CancelAsync();
     }
 
     public override async Task SetParametersAsync(ParameterView parameters)

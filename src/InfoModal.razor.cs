@@ -19,6 +19,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     /// with a context.
     /// </summary>
     private Solrotix.Modals.Base.ModalLayout _layoutPopUp;
+    private string _headerClass, _bodyClass, _footerClass;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -48,6 +49,9 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
             footerBuilder.CloseElement();
         }));
         builder.AddComponentParameter(15, "Class", Class);
+        builder.AddComponentParameter(16, "HeaderClass", HeaderClass);
+        builder.AddComponentParameter(17, "BodyClass", BodyClass);
+        builder.AddComponentParameter(18, "FooterClass", FooterClass);
         builder.AddComponentReferenceCapture(14, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;
@@ -69,15 +73,15 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     [Parameter]
     public string HeaderClass
     {
-        // The class properties forward to the captured layout and throw if read or set before that
-        // first render.
+        // The class properties are kept here and handed to the layout on each render, so they can
+        // be set before the first one.
         get
         {
-            return _layoutPopUp.HeaderClass;
+            return _headerClass;
         }
         set
         {
-            _layoutPopUp.HeaderClass = value;
+            _headerClass = value;
         }
     }
     [Parameter]
@@ -85,11 +89,11 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     {
         get
         {
-            return _layoutPopUp.BodyClass;
+            return _bodyClass;
         }
         set
         {
-            _layoutPopUp.BodyClass = value;
+            _bodyClass = value;
         }
     }
     [Parameter]
@@ -97,11 +101,11 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     {
         get
         {
-            return _layoutPopUp.FooterClass;
+            return _footerClass;
         }
         set
         {
-            _layoutPopUp.FooterClass = value;
+            _footerClass = value;
         }
     }
 
@@ -119,8 +123,9 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
         else await Hide();
 
         // Cancelling wakes the waiting delay in AwaitResult, which treats the cancellation as the
-        // answer arriving.
-        await _resultCancelation.CancelAsync();
+        // answer arriving; once it has, the source is disposed until ResetResult.
+        if (!ResultAvailable)
+            await _resultCancelation.CancelAsync();
     }
 
     public override async Task SetParametersAsync(ParameterView parameters)

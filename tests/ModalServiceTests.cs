@@ -86,6 +86,12 @@ public class ModalServiceTests : BunitContext
         modal.HeaderClass = "warning";
         await modal.Update();
         Assert.Equal("warning", _container.Find(".solrotix-modal > div").ClassName);
+
+        // A parent may also pass the classes as parameters, before the layout exists.
+        var info = Render<InfoModal>(parameters => parameters.Add(m => m.Context, new InfoModalData()).Add(m => m.HeaderClass, "header"));
+        var question = Render<BooleanQuestionModal>(parameters => parameters.Add(m => m.Context, new BooleanQuestionModalData()).Add(m => m.FooterClass, "footer"));
+        Assert.Equal("header", info.Find(".solrotix-modal > div").ClassName);
+        Assert.Equal("footer", question.Find(".solrotix-modal > div:last-child").ClassName);
     }
 
     // How a result modal's wait ends: a click outside, the caller's token, and answers after ResetResult.

@@ -45,9 +45,12 @@ public class ModalLayout : ComponentBase
     /// <summary>
     ///     Class of the header part.
     /// </summary>
+    [Parameter]
     public string HeaderClass { get; set; }
 
+    [Parameter]
     public string BodyClass { get; set; }
 
+    [Parameter]
     public string FooterClass { get; set; }
 }
