@@ -16,7 +16,7 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     /// Set only by the reference capture during rendering, so it stays null until the first render
     /// with a context.
     /// </summary>
-    private Solrotix.Modals.Base.ModalLayout _layoutPopUp;
+    private ModalLayout _layoutPopUp;
     private string _headerClass, _bodyClass, _footerClass;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
