@@ -159,7 +159,7 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
     {
         // The IsShown change is detected before the base applies the new values, since afterwards
         // old and new would compare equal.
-        var isShownUpdated = parameters.TryGetValue<bool>(nameof(IsShown), out var newIsShownValue) && !EqualityComparer<bool>.Default.Equals(newIsShownValue, IsShown);
+        var isShownUpdated = parameters.TryGetValue<bool>(nameof(IsShown), out var newIsShownValue) && newIsShownValue != IsShown;
         await base.SetParametersAsync(parameters);
 
         if (isShownUpdated)

@@ -131,7 +131,7 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
     public override async Task SetParametersAsync(ParameterView parameters)
     {
         // Checked before the base call, which would otherwise already hold the new IsShown value.
-        var isShownUpdated = parameters.TryGetValue<bool>(nameof(IsShown), out var newIsShownValue) && !EqualityComparer<bool>.Default.Equals(newIsShownValue, IsShown);
+        var isShownUpdated = parameters.TryGetValue<bool>(nameof(IsShown), out var newIsShownValue) && newIsShownValue != IsShown;
         await base.SetParametersAsync(parameters);
 
         if (isShownUpdated)
