@@ -53,11 +53,11 @@ public class BooleanQuestionModal : AbstractResultBaseModal<bool, BooleanQuestio
             footerBuilder.AddContent(19, Context.FalseButton);
             footerBuilder.CloseElement();
         }));
-        builder.AddComponentParameter(21, "Class", Class);
-        builder.AddComponentParameter(22, "HeaderClass", HeaderClass);
-        builder.AddComponentParameter(23, "BodyClass", BodyClass);
-        builder.AddComponentParameter(24, "FooterClass", FooterClass);
-        builder.AddComponentReferenceCapture(20, (value) =>
+        builder.AddComponentParameter(20, "Class", Class);
+        builder.AddComponentParameter(21, "HeaderClass", HeaderClass);
+        builder.AddComponentParameter(22, "BodyClass", BodyClass);
+        builder.AddComponentParameter(23, "FooterClass", FooterClass);
+        builder.AddComponentReferenceCapture(24, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;
         });

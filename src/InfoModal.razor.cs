@@ -48,11 +48,11 @@ public class InfoModal : AbstractResultBaseModal<bool, InfoModalData>
             footerBuilder.AddContent(13, Context.ValidationButton);
             footerBuilder.CloseElement();
         }));
-        builder.AddComponentParameter(15, "Class", Class);
-        builder.AddComponentParameter(16, "HeaderClass", HeaderClass);
-        builder.AddComponentParameter(17, "BodyClass", BodyClass);
-        builder.AddComponentParameter(18, "FooterClass", FooterClass);
-        builder.AddComponentReferenceCapture(14, (value) =>
+        builder.AddComponentParameter(14, "Class", Class);
+        builder.AddComponentParameter(15, "HeaderClass", HeaderClass);
+        builder.AddComponentParameter(16, "BodyClass", BodyClass);
+        builder.AddComponentParameter(17, "FooterClass", FooterClass);
+        builder.AddComponentReferenceCapture(18, (value) =>
         {
             _layoutPopUp = (ModalLayout)value;
         });
